@@ -174,13 +174,8 @@ public class Logo_Main : MonoBehaviour {
 			}
 			break;
 		case 12:
-			// This step only waits; no word component is added here.
-			time += Time.deltaTime;
-			if(time >= word_fade_in_time)
-			{
-				time = 0;
-				flow ++;
-			}
+			Game.obj("word07").AddComponent("logo01_word_fade_in");
+			flow ++;
 			break;
 		case 13:
 			Game.obj("cover").AddComponent("Logo_MoveWhiteCube");

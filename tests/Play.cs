@@ -1,0 +1,66 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using Xunit;
+
+// The engine is static: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Runs the game in the player, as a new start of the app: statics as at launch, level 0 loaded,
+// the phone's music from tests/data (or none), and a new storage folder unless one is given.
+public static class Play
+{
+    public static string Data = Path.Combine(AppContext.BaseDirectory, "data");
+
+    static Dictionary<FieldInfo, object> atLaunch;
+
+    public static void Launch(bool music = true, string storage = null)
+    {
+        // The static fields as the first launch found them, before any script ran.
+        if (atLaunch == null)
+        {
+            atLaunch = new Dictionary<FieldInfo, object>();
+            foreach (Type t in typeof(Game).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
+            {
+                RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsLiteral && !f.IsInitOnly) atLaunch[f] = f.GetValue(null);
+            }
+        }
+        foreach (KeyValuePair<FieldInfo, object> field in atLaunch) field.Key.SetValue(null, field.Value);
+        Environment.SetEnvironmentVariable("MUSIC_DIR", music ? Data : Path.Combine(Data, "none"));
+        Environment.SetEnvironmentVariable("MIC_WAV", Path.Combine(Data, "voice.wav"));
+        Environment.SetEnvironmentVariable("DATA_DIR", storage ?? Directory.CreateTempSubdirectory().FullName);
+        Player.Start();
+    }
+
+    // Plays the input lines ("<seconds> <verb> ...") and returns the log; no script may fail.
+    public static string Run(params string[] input)
+    {
+        StringWriter log = new StringWriter();
+        Engine.log = log;
+        Player.Run(input);
+        Assert.DoesNotContain("error:", log.ToString());
+        return log.ToString();
+    }
+
+    // Launches and runs up to the main menu (splash skipped), then plays the input.
+    public static string Menu(params string[] input)
+    {
+        Launch();
+        Run("0.1 tap LogoTouch", "6 show Main Camera");
+        return Run(input.Select(l => Shift(l, 6)).ToArray());
+    }
+
+    static string Shift(string line, float by)
+    {
+        string[] p = line.Split(' ', 2);
+        return (float.Parse(p[0], System.Globalization.CultureInfo.InvariantCulture) + by).ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + p[1];
+    }
+
+    public static GameObject Obj(string path) { return GameObject.Find(path); }
+}
