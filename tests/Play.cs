@@ -63,4 +63,17 @@ public static class Play
     }
 
     public static GameObject Obj(string path) { return GameObject.Find(path); }
+
+    // The words the robot received, in order.
+    public static List<int> Words(string log)
+    {
+        return log.Split('\n').Where(l => l.Contains("robot <- 0x"))
+            .Select(l => Convert.ToInt32(l.Substring(l.IndexOf("0x") + 2, 4), 16)).ToList();
+    }
+
+    // The command numbers n of the words n << 8 | check << 14 | 0x80 that the robot received.
+    public static List<int> Commands(string log)
+    {
+        return Words(log).Select(w => (w & 0x3FFF) >> 8).ToList();
+    }
 }

@@ -43,7 +43,7 @@ public static class Player
             .OrderBy(p => p.Key).ToList();
         float end = Math.Max(until, lines.Count > 0 ? lines[lines.Count - 1].Key : 0);
         int next = 0;
-        while (Time.time < end - 0.0001f)
+        while (Time.time < end - 0.0001f || liftNextFrame.Count > 0)
         {
             Engine.Frame(() =>
             {
