@@ -90,6 +90,7 @@ public class DemoMainmenuMain : MonoBehaviour {
                 if(Moving == false)
                 {
                     CheckTouch();//检测触屏
+                    RunDemoShowTouch();
                 }
             break;
 

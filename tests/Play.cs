@@ -36,14 +36,18 @@ public static class Play
         Environment.SetEnvironmentVariable("MIC_WAV", Path.Combine(Data, "voice.wav"));
         Environment.SetEnvironmentVariable("DATA_DIR", storage ?? Directory.CreateTempSubdirectory().FullName);
         Player.Start();
+        offset = 0;
     }
+
+    // Input times count from here: the menu's tests start at the menu, 6 s in.
+    static float offset;
 
     // Plays the input lines ("<seconds> <verb> ...") and returns the log; no script may fail.
     public static string Run(params string[] input)
     {
         StringWriter log = new StringWriter();
         Engine.log = log;
-        Player.Run(input);
+        Player.Run(input.Select(l => Shift(l, offset)));
         Assert.DoesNotContain("error:", log.ToString());
         return log.ToString();
     }
@@ -53,7 +57,35 @@ public static class Play
     {
         Launch();
         Run("0.1 tap LogoTouch", "6 show Main Camera");
-        return Run(input.Select(l => Shift(l, 6)).ToArray());
+        offset = 6;
+        return Run(input);
+    }
+
+    // As a caller that starts another screen in place of the menu: level 1's FadeIn adds it.
+    public static string StartWith(string component, params string[] input)
+    {
+        Launch();
+        Run("0.1 tap LogoTouch", "3 show Init");
+        Obj("Init").GetComponent<FadeIn>().script_name = component;
+        Run("6 show Main Camera");
+        offset = 6;
+        return Run(input);
+    }
+
+    // The commands other than the open command, each run of repeats as one.
+    public static List<int> Steps(string log)
+    {
+        List<int> steps = new List<int>();
+        foreach (int c in Commands(log).Where(c => c != 0x3F))
+            if (steps.Count == 0 || steps[steps.Count - 1] != c) steps.Add(c);
+        return steps;
+    }
+
+    // The times at which the robot received command n.
+    public static List<float> TimesOf(string log, int n)
+    {
+        return log.Split('\n').Where(l => l.Contains("robot <- 0x") && ((Convert.ToInt32(l.Substring(l.IndexOf("0x") + 2, 4), 16) & 0x3FFF) >> 8) == n)
+            .Select(l => float.Parse(l.Substring(1, l.IndexOf(']') - 1), System.Globalization.CultureInfo.InvariantCulture)).ToList();
     }
 
     static string Shift(string line, float by)

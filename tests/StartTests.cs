@@ -51,10 +51,10 @@ public class StartTests
         Assert.Equal(0.2f, v2d.GetSp(Play.Obj("Mainmenu bg 01")).color.a);
         Assert.Equal(0.8f, Play.Obj("frame01").transform.localScale.x, 2);
         Assert.Equal(new[] { 0x3F }, Play.Commands(log));
-        Play.Run("8 down 0 400,360", "8.1 move 0 800,360", "8.3 up 0", "9 down 0 400,360", "9.1 move 0 800,360", "9.3 up 0");
+        Play.Run("2 down 0 400,360", "2.1 move 0 800,360", "2.3 up 0", "3 down 0 400,360", "3.1 move 0 800,360", "3.3 up 0");
         Assert.Equal(1, v2d.GetSp(Play.Obj("Mainmenu bg 06")).color.a);
         // A tap on an icon that isn't selected does nothing; on the selected one, it opens.
-        log = Play.Run("10 tap Mainmenu bg 01", "11 tap Mainmenu bg 06", "12 tap Dj Screen BackMenu", "13 show Main Camera");
+        log = Play.Run("4 tap Mainmenu bg 01", "5 tap Mainmenu bg 06", "6 tap Dj Screen BackMenu", "7 show Main Camera");
         Assert.Equal(2, log.Split('\n').Count(l => l.Contains("camera at")));
         Assert.Contains("camera at (-2000, -2000, 0)", log);
         Assert.Contains("camera at (0, 1000, 0)\n[13.00] show Main Camera", log);
@@ -84,7 +84,7 @@ public class StartTests
         string log = Play.Menu("1 tap Sleep switch touch", "1.5 show Sleep group");
         Assert.Equal(new[] { 11, 11, 11, 11 }, Play.Commands(log).Where(c => c != 0x3F));
         Assert.Equal(-392, Play.Obj("Sleep switch button").transform.localPosition.x);
-        log = Play.Run("9 tap Sleep switch touch", "9.5 show Sleep group");
+        log = Play.Run("3 tap Sleep switch touch", "3.5 show Sleep group");
         Assert.Equal(new[] { 10, 10 }, Play.Commands(log).Where(c => c != 0x3F));
         Assert.Equal(-437, Play.Obj("Sleep switch button").transform.localPosition.x);
     }
@@ -105,7 +105,7 @@ public class StartTests
         Assert.Equal(384, Camera.main.orthographicSize);
         Vector3 line = Play.Obj("LineEffect/line03").transform.localPosition;
         float angle = Play.Obj("Dj back loading01").transform.localEulerAngles.z;
-        Play.Run("14 show Main Camera");
+        Play.Run("8 show Main Camera");
         Assert.Equal(line.x - 2250 + 3000, Play.Obj("LineEffect/line03").transform.localPosition.x, 0);
         Assert.Equal(angle + 750, Play.Obj("Dj back loading01").transform.localEulerAngles.z, 0);
         float alpha = v2d.GetSp(Play.Obj("Dj back loading01")).color.a;
