@@ -45,6 +45,7 @@ public class DemoPlayDeviceMp3 : MonoBehaviour {
 			Debug.Log("song.length = " + song.clip.length);
 			init_ok = true;
 			DemoDJControl2.flow = 4;
+			DemoDJControl.flow = 1;
 		}
 		else {
 			DemoDJControl2.flow = 82;
