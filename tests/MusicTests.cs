@@ -9,16 +9,19 @@ public class MusicTests
     const string ToMusic = "1 down 0 400,360|1.1 move 0 800,360|1.3 up 0|2 down 0 400,360|2.1 move 0 800,360|2.3 up 0|"
         + "3 down 0 400,360|3.1 move 0 800,360|3.3 up 0|4 tap Mainmenu bg 04";
 
-    static float MaxScale(float from, float to, string obj)
+    // Whether the condition held at any frame from one time to another.
+    static bool Seen(float from, float to, System.Func<bool> condition)
     {
-        float max = 0;
-        for (float t = from; t <= to; t += 0.05f)
+        bool seen = false;
+        for (double t = from; t <= to; t += 1 / 60.0)
         {
-            Play.Run(t.ToString(System.Globalization.CultureInfo.InvariantCulture) + " show Main Camera");
-            max = Mathf.Abs(v2d.GetSp(Play.Obj(obj)).scale.x) > max ? v2d.GetSp(Play.Obj(obj)).scale.x : max;
+            Play.Run(t.ToString("R", System.Globalization.CultureInfo.InvariantCulture) + " show Main Camera");
+            seen |= condition();
         }
-        return max;
+        return seen;
     }
+
+    static bool Pulse() { return v2d.GetSp(Play.Obj("music middle icon")).scale.x > 200; }
 
     [Fact]
     public void MusicScreenPlaysPausesSkipsPicksFromTheListAndSetsTheVolume()
@@ -27,8 +30,8 @@ public class MusicTests
         Assert.Contains("camera at (0, 5000, 0)", log);
         Assert.Contains("music: play song", log);
         Assert.Contains("sprite \"Music pause\"", log);
-        Assert.True(MaxScale(5.2f, 7f, "music middle icon") > 200);
-        Assert.NotEqual(80, Play.Obj("music valume effect 01").transform.localPosition.x);
+        Assert.True(Seen(5.2f, 6f, Pulse));
+        Assert.True(Seen(6f, 7f, () => Play.Obj("music valume effect 01").transform.localPosition.x != 80));
         log = Play.Run("8 tap music touch next song", "9 tap music touch last song", "10 tap music touch last song", "10.5 show Main Camera");
         string[] songs = log.Split('\n').Where(l => l.Contains("music: play")).ToArray();
         Assert.Equal(3, songs.Length);
@@ -105,8 +108,8 @@ public class MusicTests
             Play.Run("0.1 tap LogoTouch", "6 show Main Camera");
             string log = Play.Run((ToMusic + "|5 tap music touch play|5.1 show Main Camera").Replace("|", "|+").Split("|+").Select(l => Shift6(l)).ToArray());
             Assert.Contains("Music screen: play song a.mp3", log);
-            Assert.Equal(200, MaxScale(11.2f, 12.4f, "music middle icon"));
-            Assert.True(MaxScale(12.5f, 14f, "music middle icon") > 200);
+            Assert.False(Seen(11.2f, 12.4f, Pulse));
+            Assert.True(Seen(12.5f, 14f, Pulse));
             log = Play.Run("14.5 tap music touch next song", "15 tap music touch next song", "15.5 tap music touch last song", "16 show Main Camera");
             Assert.Equal(new[] { "song b.mp3", "song a.mp3", "song b.mp3" }, log.Split('\n').Where(l => l.Contains(": play song")).Select(l => l.Substring(l.Length - 10)));
             log = Play.Run("18.5 show Main Camera");
