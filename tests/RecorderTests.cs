@@ -45,4 +45,26 @@ public class RecorderTests
         Assert.True(Play.Obj("record icon record").transform.localPosition.x < 2000);
         Assert.True(Play.Obj("record icon play record").transform.localPosition.x > 4000);
     }
+
+    [Fact]
+    public void AFaceWhoseRecordingFileIsGoneIsFreeToRecordAgain()
+    {
+        Play.Launch();
+        DataInMemory.SaveInt("RecordFlag01", 1);
+        DataInMemory.SaveString("RecordPath01", Path.Combine(Application.persistentDataPath, "gone.wav"));
+        Play.Run("0.1 tap LogoTouch", "6 show Main Camera");
+        Play.Run("7 down 0 400,360", "7.1 move 0 800,360", "7.3 up 0", "8 down 0 400,360", "8.1 move 0 800,360", "8.3 up 0",
+            "9 tap Mainmenu bg 05", "10 show Main Camera");
+        Assert.Equal(0, DataInMemory.LoadInt("RecordFlag01"));
+        Assert.True(Play.Obj("record icon record").transform.localPosition.x < 2000);
+    }
+
+    [Fact]
+    public void SavingWhereNoFileCanBeWrittenFailsAndKeepsTheLastPath()
+    {
+        Play.Launch();
+        DemoVar.RecordPath = "kept";
+        Assert.False(SavWav.Save("no such folder/RecordFace01", AudioClip.Create("MyRecord", 100, 1, 44100, false, false)));
+        Assert.Equal("kept", DemoVar.RecordPath);
+    }
 }
