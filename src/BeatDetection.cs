@@ -10,7 +10,6 @@ public class BeatDetection : MonoBehaviour {
 	private float threshold = 1.4f;
 	private float[] history = new float[60];
 	private int history_cnt = 0;
-	private float[] samples;
 
 	void Update () {
 		AudioSource song = DemoPlayMp3WithBeatDetection.SongWithBeatDetection;
@@ -18,7 +17,7 @@ public class BeatDetection : MonoBehaviour {
 			return;
 		}
 		AudioClip clip = song.clip;
-		samples = new float[window * clip.channels];
+		float[] samples = new float[window * clip.channels];
 		clip.GetData(samples, (int)(song.time * clip.frequency));
 		float energy = 0;
 		foreach (float s in samples) {

@@ -77,10 +77,9 @@ public class MusicTests
     [Fact]
     public void DjWithNoSongsOnlyGoesBack()
     {
-        Play.Launch(music: false);
-        Play.Run("0.1 tap LogoTouch", "6 show Main Camera");
-        string log = Play.Run("7 down 0 400,360", "7.1 move 0 800,360", "7.3 up 0", "8 tap Mainmenu bg 06", "9 tap Dj cd",
-            "10 tap Dj Screen BackMenu", "11 show Main Camera");
+        Play.ToMenu(music: false);
+        string log = Play.Run("1 down 0 400,360", "1.1 move 0 800,360", "1.3 up 0", "2 tap Mainmenu bg 06", "3 tap Dj cd",
+            "4 tap Dj Screen BackMenu", "5 show Main Camera");
         Assert.DoesNotContain("Dj Screen: play", log);
         Assert.Contains("camera at (0, 1000, 0)", log);
     }
@@ -101,29 +100,21 @@ public class MusicTests
     [Fact]
     public void BeatModePlaysTheSongsItselfWrapsAndPulsesTheSpeakerOnBeats()
     {
-        Play.Launch();
-        DemoMusicControl.BEAT_DETECTION_MODE = true;
         try
         {
-            Play.Run("0.1 tap LogoTouch", "6 show Main Camera");
-            string log = Play.Run((ToMusic + "|5 tap music touch play|5.1 show Main Camera").Replace("|", "|+").Split("|+").Select(l => Shift6(l)).ToArray());
+            Play.ToMenu(atLaunch: () => DemoMusicControl.BEAT_DETECTION_MODE = true);
+            string log = Play.Run((ToMusic + "|5 tap music touch play|5.1 show Main Camera").Split('|'));
             Assert.Contains("Music screen: play song a.mp3", log);
-            Assert.False(Seen(11.2f, 12.4f, Pulse));
-            Assert.True(Seen(12.5f, 14f, Pulse));
-            log = Play.Run("14.5 tap music touch next song", "15 tap music touch next song", "15.5 tap music touch last song", "16 show Main Camera");
+            Assert.False(Seen(5.2f, 6.4f, Pulse));
+            Assert.True(Seen(6.5f, 8f, Pulse));
+            log = Play.Run("8.5 tap music touch next song", "9 tap music touch next song", "9.5 tap music touch last song", "10 show Main Camera");
             Assert.Equal(new[] { "song b.mp3", "song a.mp3", "song b.mp3" }, log.Split('\n').Where(l => l.Contains(": play song")).Select(l => l.Substring(l.Length - 10)));
-            log = Play.Run("18.5 show Main Camera");
+            log = Play.Run("12.5 show Main Camera");
             Assert.Contains("Music screen: play song a.mp3", log);
         }
         finally
         {
             DemoMusicControl.BEAT_DETECTION_MODE = false;
         }
-    }
-
-    static string Shift6(string line)
-    {
-        string[] p = line.Split(' ', 2);
-        return (float.Parse(p[0], System.Globalization.CultureInfo.InvariantCulture) + 6).ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + p[1];
     }
 }

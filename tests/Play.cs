@@ -52,12 +52,20 @@ public static class Play
         return log.ToString();
     }
 
-    // Launches and runs up to the main menu (splash skipped), then plays the input.
-    public static string Menu(params string[] input)
+    // Launches (then runs atLaunch, before any level-1 script) and runs up to the main menu, with
+    // the splash skipped; input times then count from the menu.
+    public static void ToMenu(bool music = true, string storage = null, Action atLaunch = null)
     {
-        Launch();
+        Launch(music, storage);
+        if (atLaunch != null) atLaunch();
         Run("0.1 tap LogoTouch", "6 show Main Camera");
         offset = 6;
+    }
+
+    // Runs up to the main menu, then plays the input.
+    public static string Menu(params string[] input)
+    {
+        ToMenu();
         return Run(input);
     }
 

@@ -12,10 +12,8 @@ public class RecorderTests
     public void RecordsAFaceSavesItAsWavKeepsItAcrossRunsPlaysAndDeletesIt()
     {
         string storage = Directory.CreateTempSubdirectory().FullName;
-        Play.Launch(storage: storage);
-        Play.Run("0.1 tap LogoTouch", "6 show Main Camera");
-        string log = Play.Run("7 down 0 400,360", "7.1 move 0 800,360", "7.3 up 0", "8 down 0 400,360", "8.1 move 0 800,360", "8.3 up 0",
-            "9 tap Mainmenu bg 05", "10 tap Record screen face 02", "11 tap record icon record", "12 tap record icon stop record", "13 show Main Camera");
+        Play.ToMenu(storage: storage);
+        string log = Play.Run((ToRecorder + "|4 tap Record screen face 02|5 tap record icon record|6 tap record icon stop record|7 show Main Camera").Split('|'));
         Assert.Contains("camera at (0, 6000, 0)", log);
         Assert.Contains("microphone: start", log);
         string wav = Path.Combine(storage, "RecordFace02.wav");
@@ -28,19 +26,17 @@ public class RecorderTests
         Assert.True(Play.Obj("record icon play record").transform.localPosition.x < 2000);
 
         // A new run finds the recording and plays it, in the recorder and from the face panel.
-        Play.Launch(storage: storage);
-        Play.Run("0.1 tap LogoTouch", "6 show Main Camera");
-        log = Play.Run("7 down 0 400,360", "7.1 move 0 800,360", "7.3 up 0", "8 down 0 400,360", "8.1 move 0 800,360", "8.3 up 0",
-            "9 tap Mainmenu bg 05", "10 tap Record screen face 02", "11 tap record icon play record", "12 show Main Camera");
+        Play.ToMenu(storage: storage);
+        log = Play.Run((ToRecorder + "|4 tap Record screen face 02|5 tap record icon play record|6 show Main Camera").Split('|'));
         Assert.Contains("Main Camera: play RecordFace02.wav", log);
-        log = Play.Run("13 tap Record screen BackMenu", "14 down 0 900,360", "14.1 move 0 500,360", "14.3 up 0", "15 down 0 900,360",
-            "15.1 move 0 500,360", "15.3 up 0", "16 tap Mainmenu bg 01", "17 tap face icon face02", "18 show Main Camera");
+        log = Play.Run("7 tap Record screen BackMenu", "8 down 0 900,360", "8.1 move 0 500,360", "8.3 up 0", "9 down 0 900,360",
+            "9.1 move 0 500,360", "9.3 up 0", "10 tap Mainmenu bg 01", "11 tap face icon face02", "12 show Main Camera");
         Assert.Contains("Main Camera: play RecordFace02.wav", log);
         Assert.DoesNotContain("sound face02: play", log);
 
         // Deleted, the face is free to record again, and the panel plays the face's own sound.
-        log = Play.Run("19 tap Control 01 BackMenu", "20 down 0 400,360", "20.1 move 0 800,360", "20.3 up 0", "21 down 0 400,360",
-            "21.1 move 0 800,360", "21.3 up 0", "22 tap Mainmenu bg 05", "23 tap Record screen face 02", "24 tap record icon del record", "25 show Main Camera");
+        log = Play.Run("13 tap Control 01 BackMenu", "14 down 0 400,360", "14.1 move 0 800,360", "14.3 up 0", "15 down 0 400,360",
+            "15.1 move 0 800,360", "15.3 up 0", "16 tap Mainmenu bg 05", "17 tap Record screen face 02", "18 tap record icon del record", "19 show Main Camera");
         Assert.Equal(0, DataInMemory.LoadInt("RecordFlag02"));
         Assert.True(Play.Obj("record icon record").transform.localPosition.x < 2000);
         Assert.True(Play.Obj("record icon play record").transform.localPosition.x > 4000);
@@ -49,12 +45,12 @@ public class RecorderTests
     [Fact]
     public void AFaceWhoseRecordingFileIsGoneIsFreeToRecordAgain()
     {
-        Play.Launch();
-        DataInMemory.SaveInt("RecordFlag01", 1);
-        DataInMemory.SaveString("RecordPath01", Path.Combine(Application.persistentDataPath, "gone.wav"));
-        Play.Run("0.1 tap LogoTouch", "6 show Main Camera");
-        Play.Run("7 down 0 400,360", "7.1 move 0 800,360", "7.3 up 0", "8 down 0 400,360", "8.1 move 0 800,360", "8.3 up 0",
-            "9 tap Mainmenu bg 05", "10 show Main Camera");
+        Play.ToMenu(atLaunch: () =>
+        {
+            DataInMemory.SaveInt("RecordFlag01", 1);
+            DataInMemory.SaveString("RecordPath01", Path.Combine(Application.persistentDataPath, "gone.wav"));
+        });
+        Play.Run((ToRecorder + "|4 show Main Camera").Split('|'));
         Assert.Equal(0, DataInMemory.LoadInt("RecordFlag01"));
         Assert.True(Play.Obj("record icon record").transform.localPosition.x < 2000);
     }

@@ -35,13 +35,13 @@ public static class Player
         Engine.Build(0);
     }
 
-    // Runs frames until the time of the last line (or of "until", where it is later).
-    public static void Run(IEnumerable<string> input, float until = 0)
+    // Runs frames until the time of the last line, and until a tap's finger is lifted.
+    public static void Run(IEnumerable<string> input)
     {
         List<KeyValuePair<float, string>> lines = input.Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#"))
             .Select(l => l.Split(' ', 2)).Select(p => new KeyValuePair<float, string>(float.Parse(p[0], CultureInfo.InvariantCulture), p[1]))
             .OrderBy(p => p.Key).ToList();
-        float end = Math.Max(until, lines.Count > 0 ? lines[lines.Count - 1].Key : 0);
+        float end = lines.Count > 0 ? lines[lines.Count - 1].Key : 0;
         int next = 0;
         while (Time.time < end - 0.0001f || liftNextFrame.Count > 0)
         {
@@ -79,12 +79,10 @@ public static class Player
         switch (verb)
         {
             case "tap":
-                Input.FingerDown(nextFinger, ScreenPoint(Object(rest)), Object(rest));
-                liftNextFrame.Add(nextFinger++);
+                liftNextFrame.Add(Press(rest));
                 break;
             case "press":
-                pressed[rest] = nextFinger;
-                Input.FingerDown(nextFinger++, ScreenPoint(Object(rest)), Object(rest));
+                pressed[rest] = Press(rest);
                 break;
             case "release":
                 Input.FingerUp(rest.Length > 0 ? pressed[rest] : pressed.Values.Last());
@@ -124,6 +122,14 @@ public static class Player
             default:
                 throw new ArgumentException("unknown verb in: " + line);
         }
+    }
+
+    // A new finger down on the object's collider, at its screen point; returns the finger.
+    static int Press(string name)
+    {
+        GameObject go = Object(name);
+        Input.FingerDown(nextFinger, ScreenPoint(go), go);
+        return nextFinger++;
     }
 
     static void Show(GameObject go)

@@ -50,8 +50,10 @@ namespace UnityEngine
         static void Set(string key, string value)
         {
             Values[key] = value;
-            System.IO.File.WriteAllLines(File, values.Select(p => p.Key + "\t" + p.Value));
+            Save();
         }
+
+        static void Save() { System.IO.File.WriteAllLines(File, values.Select(p => p.Key + "\t" + p.Value)); }
 
         static string Get(string key) { string v; return Values.TryGetValue(key, out v) ? v : null; }
 
@@ -64,7 +66,7 @@ namespace UnityEngine
 
         public static void DeleteKey(string key)
         {
-            if (Values.Remove(key)) System.IO.File.WriteAllLines(File, values.Select(p => p.Key + "\t" + p.Value));
+            if (Values.Remove(key)) Save();
         }
     }
 
