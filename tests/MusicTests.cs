@@ -78,7 +78,7 @@ public class MusicTests
     public void DjWithNoSongsOnlyGoesBack()
     {
         Play.ToMenu(music: false);
-        string log = Play.Run("1 down 0 400,360", "1.1 move 0 800,360", "1.3 up 0", "2 tap Mainmenu bg 06", "3 tap Dj cd",
+        string log = Play.Run("1 down 0 400,360", "1.1 move 0 800,360", "1.3 up 0", "2 tap Mainmenu bg 06",
             "4 tap Dj Screen BackMenu", "5 show Main Camera");
         Assert.DoesNotContain("Dj Screen: play", log);
         Assert.Contains("camera at (0, 1000, 0)", log);

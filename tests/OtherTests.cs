@@ -49,11 +49,11 @@ public class OtherTests
     [Fact]
     public void ObjectFadeOutFadesTheMaterialToTransparentAndRemovesItself()
     {
-        Play.Menu("1 add Connect screen Object_fadeOut", "2.5 show Connect screen");
-        Assert.Equal(0.5f, Play.Obj("Connect screen").renderer.material.color.a, 1);
-        string log = Play.Run("4.1 show Connect screen");
-        Assert.True(Play.Obj("Connect screen").renderer.material.color.a <= 0);
-        Assert.Contains("show Connect screen: at (0, 9000, 0) [Transform, Renderer]", log);
+        Play.Menu("1 add Mainmenu screen/title Object_fadeOut", "2.5 show Main Camera");
+        Assert.Equal(0.5f, Play.Obj("Mainmenu screen/title").renderer.material.color.a, 1);
+        string log = Play.Run("4.1 show Mainmenu screen/title");
+        Assert.True(Play.Obj("Mainmenu screen/title").renderer.material.color.a <= 0);
+        Assert.Contains("show title: at (0, 1340, 900) sprite \"\" alpha 1 scale (1, 1, 1) [Transform, Renderer, tk2dSprite]", log);
     }
 
     [Fact]

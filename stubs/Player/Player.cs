@@ -88,7 +88,7 @@ public static class Player
                 Input.FingerUp(rest.Length > 0 ? pressed[rest] : pressed.Values.Last());
                 break;
             case "down":
-                Input.FingerDown(int.Parse(words[1]), Point(words[2]), words.Length > 3 ? Object(string.Join(" ", words, 3, words.Length - 3)) : null);
+                Input.FingerDown(int.Parse(words[1]), Point(words[2]), words.Length > 3 ? OnScreen(string.Join(" ", words, 3, words.Length - 3)) : null);
                 break;
             case "move":
                 Input.FingerMove(int.Parse(words[1]), Point(words[2]));
@@ -111,7 +111,8 @@ public static class Player
                 Engine.Log("link " + rest);
                 break;
             case "pick":
-                Object(allButLast).GetComponent<Endgame.ListView>().Activate(int.Parse(words[words.Length - 1]));
+                GameObject list = OnScreen(allButLast);
+                if (list != null) list.GetComponent<Endgame.ListView>().Activate(int.Parse(words[words.Length - 1]));
                 break;
             case "add":
                 Object(allButLast).AddComponent(words[words.Length - 1]);
@@ -124,12 +125,24 @@ public static class Player
         }
     }
 
-    // A new finger down on the object's collider, at its screen point; returns the finger.
+    // A new finger down on the object's collider, at its screen point; returns the finger (-1, no
+    // finger, when the object is off the screen).
     static int Press(string name)
     {
-        GameObject go = Object(name);
+        GameObject go = OnScreen(name);
+        if (go == null) return -1;
         Input.FingerDown(nextFinger, ScreenPoint(go), go);
         return nextFinger++;
+    }
+
+    // The object, when its point lies on the screen; else null, and the log says so.
+    static GameObject OnScreen(string name)
+    {
+        GameObject go = Object(name);
+        Vector2 p = ScreenPoint(go);
+        if (p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height) return go;
+        Engine.Log("not on the screen: " + name);
+        return null;
     }
 
     static void Show(GameObject go)

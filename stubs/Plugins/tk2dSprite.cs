@@ -1,8 +1,10 @@
 // Stand-in for tk2dSprite of 2D Toolkit: the sprite id, looked up by name in one table for all
-// sprites (a new name gets the next id: the art itself is a blank placeholder), color and scale.
+// sprites (a new name gets the next id: the art itself is a blank placeholder), color and scale; as
+// in the engine, the renderer that draws it comes with it.
 using System.Collections.Generic;
 using UnityEngine;
 
+[RequireComponent(typeof(Renderer))]
 public class tk2dSprite : MonoBehaviour
 {
     static readonly List<string> names = new List<string> { "" };

@@ -40,9 +40,11 @@ namespace UnityEngine
             fingers[i] = t;
         }
 
+        // A finger that never went down (a press off the screen) lifts nothing.
         public static void FingerUp(int id)
         {
             int i = fingers.FindIndex(f => f.fingerId == id);
+            if (i < 0) return;
             Touch t = fingers[i];
             t.phase = TouchPhase.Ended;
             fingers[i] = t;
