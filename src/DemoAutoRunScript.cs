@@ -43,9 +43,8 @@ public class DemoAutoRunScript : MonoBehaviour
 		{
 		case 0:			
 			AutoControlFlow = 99;
-			// The int overload excludes its upper bound, so Range(1, 2) always returns 1, giving a
-			// one-second delay.
-			float delaytime = UnityEngine.Random.Range(1, 2);
+			// A delay of 1 to 2 seconds.
+			float delaytime = UnityEngine.Random.Range(1f, 2f);
 			// Yields 0, 1 or 2; the loop redraws until the value differs from the last one, so the
 			// same move never runs twice in a row.
 			int nextflow = UnityEngine.Random.Range(0, 3);

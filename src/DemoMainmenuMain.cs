@@ -262,6 +262,8 @@ public class DemoMainmenuMain : MonoBehaviour {
             RecordTouchX = Camera.main.ScreenToWorldPoint(p).x;
 
             RecordFirstX = frame.transform.localPosition.x; 
+
+            RecordTouchDownTime = Time.time;
         }
 
         if (Input.GetMouseButton(0) && touched == true)
@@ -274,8 +276,6 @@ public class DemoMainmenuMain : MonoBehaviour {
             MoveFrame(moveAdd);
 
             RecordTouchX = TouchX;
-
-            RecordTouchDownTime = Time.time;
 
             float allmoved = frame.transform.localPosition.x - RecordFirstX;
             if (Mathf.Abs(allmoved) > MoveMinLenth)

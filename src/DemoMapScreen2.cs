@@ -91,7 +91,7 @@ public class DemoMapScreen2 : MonoBehaviour
             case 0://选择动作
                 
                 AutoControlFlow = 99;
-                float ss_Dleay = Random.Range(1, 2);
+                float ss_Dleay = Random.Range(1f, 2f);
                 int  ss = 0;
 
                 ss = Random.Range(0, 3);

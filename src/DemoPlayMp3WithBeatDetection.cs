@@ -82,13 +82,19 @@ public class DemoPlayMp3WithBeatDetection : MonoBehaviour {
 		Loading = true;
 		string getPath = string.Empty;
 		getPath = plugins.RandomGetPath2(num);
-		if(getPath.Equals(string.Empty))
+		if(getPath.Equals(string.Empty)) {
+			init_ok = false;
+			Game.obj("Music screen/music load").transform.localPosition = new Vector3(2000f, 0f, 0f);
+			Loading = false;
 			yield break;
+		}
 		string path = "file://" + getPath;
 		path = path.Replace(" ", "%20");
 		WWW www = new WWW(path);
 		yield return www;
 		if(www.size > 0) {
+			if(SongWithBeatDetection.clip != null)
+				Destroy(SongWithBeatDetection.clip);
 			SongWithBeatDetection.clip = www.GetAudioClip(false, false, AudioType.MPEG);
 			init_ok = true;
 			SongWithBeatDetection.pan = 1f;

@@ -216,6 +216,7 @@ public class DemoPullBarModeTouch : MonoBehaviour {
 	float CheckCommandTime;
 
 	void check_command(){
+		new_direction = record_direction;
 
 		if(left_status == 1 && right_status == 1 ){
 			if(record_direction != 1){new_direction = 1;}

@@ -266,11 +266,13 @@ public class DemoRecordScreen : MonoBehaviour {
 							SelectFace(4);
 						break ;
 						}
+					}else{
+						SelectFace(isRecording-1);
+					}
 						isRecording = 0;
 					demo_send_command.flow = 3 ;
 					RecoedSuccess = false;
 					StartCoroutine(DelayStopRecordFlag());
-					}
 			}
 		}
 

@@ -107,7 +107,7 @@ public class DemoShowMain : MonoBehaviour {
 		switch(AutoControlFlow){
 		case 0:
 			AutoControlFlow = 99 ;
-			float f1 = Random.Range(1,2);
+			float f1 = Random.Range(1f,2f);
 			int f2 = Random.Range(0,3);
 			while(f2 == AutoControlLastFlow ){
 				f2 = Random.Range(0,3);

@@ -47,6 +47,7 @@ public class MicrophoneInput : MonoBehaviour
       mic_status = 4;
       break;
     case 4: // end
+      if (LastSample == 0) { DemoRecordScreen.RecoedSuccess = false; mic_status++; break; }
       //データ切り出し
       float[] Wav_data1 = new float[LastSample * audio.clip.channels];
       float[] Wav_data2 = new float[LastSample * audio.clip.channels];

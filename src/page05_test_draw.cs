@@ -87,6 +87,7 @@ public class page05_test_draw : MonoBehaviour
 			record_xy = null;
 			
 			Game.obj("Control 05 screen/Control 05 robot").transform.localPosition = new Vector3(2000,0,990);
+			Destroy(line.material);
 			Game.destroy_component(LineObj,"LineRenderer");
 			
 			flow ++;
@@ -178,7 +179,7 @@ public class page05_test_draw : MonoBehaviour
 				}
 			}
 			
-			if(Input.touches[0].phase == TouchPhase.Ended)
+			if(Input.touches[0].phase == TouchPhase.Ended && record_xy.Count > 1)
 			{
 				flow = 1;
 			}

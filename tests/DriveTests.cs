@@ -87,6 +87,9 @@ public class DriveTests
             "1.1 move 1 190,500", "1.1 move 2 1090,500", "1.5 move 1 190,100", "2 move 2 1090,100", "3 up 1", "3 up 2", "3.5 show Main Camera");
         Assert.Equal(new[] { 9, 1, 9, 3, 9, 2, 9 }, Play.Steps(log));
         Assert.Equal(-95, Play.Obj("Control 04 left bar").transform.localPosition.y);
+        // A bar pushed and let go within 0.1 s sends nothing.
+        log = Play.Run("3.6 down 1 190,271 Control 04 left bar", "3.62 move 1 190,500", "3.65 up 1", "3.9 show Main Camera");
+        Assert.Empty(Play.Steps(log));
         // Job 17: the map demo moves the robot icon at random after 3 s, with its commands.
         log = Play.Run("4 tap Control 04 icon 05", "9.5 show Control 05 robot");
         Assert.Contains(Play.Commands(log), c => c == 3 || c == 4 || c == 1);
@@ -99,14 +102,15 @@ public class DriveTests
     [Fact]
     public void DrawnPathIsShownAsALineAndTheRobotFollowsIt()
     {
-        string log = Play.StartWith("DemoMapScreen", "1 down 0 640,360", "1.1 move 0 640,500", "1.2 move 0 800,500", "1.3 up 0",
-            "1.4 show Control 05 line");
+        // A tap below the drawing area draws no path, and the robot waits for one.
+        string log = Play.StartWith("DemoMapScreen", "1 down 0 640,5", "1.05 up 0", "3 down 0 640,360", "3.1 move 0 640,500", "3.2 move 0 800,500", "3.3 up 0",
+            "3.4 show Control 05 line");
         Assert.Contains("LineRenderer(8 points)", log);
-        log = Play.Run("9 show Control 05 robot");
+        log = Play.Run("11 show Control 05 robot");
         Assert.Contains(Play.Commands(log), c => c == 3);
         Assert.Contains(1, Play.Commands(log));
         Assert.Equal(9, Play.Commands(log).Last(c => c != 0x3F));
-        log = Play.Run("10 tap Control 05 BackMenu", "11 show Main Camera");
+        log = Play.Run("12 tap Control 05 BackMenu", "13 show Main Camera");
         Assert.Contains("camera at (0, 1000, 0)", log);
     }
 }

@@ -111,6 +111,11 @@ public class MusicTests
             Assert.Equal(new[] { "song b.mp3", "song a.mp3", "song b.mp3" }, log.Split('\n').Where(l => l.Contains(": play song")).Select(l => l.Substring(l.Length - 10)));
             log = Play.Run("12.5 show Main Camera");
             Assert.Contains("Music screen: play song a.mp3", log);
+            // Paused, the song's clip is let go when one picked from the list loads.
+            AudioClip paused = DemoPlayMp3WithBeatDetection.SongWithBeatDetection.clip;
+            log = Play.Run("13 tap music touch play", "14 tap music touch song list", "15 pick Music screen/music list bg 1", "16 show Main Camera");
+            Assert.Contains("Music screen: play song b.mp3", log);
+            Assert.True(paused == null);
         }
         finally
         {

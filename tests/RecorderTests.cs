@@ -56,11 +56,19 @@ public class RecorderTests
     }
 
     [Fact]
-    public void SavingWhereNoFileCanBeWrittenFailsAndKeepsTheLastPath()
+    public void ARecordingThatCannotBeSavedKeepsTheLastPathAndFreesTheScreen()
     {
-        Play.Launch();
+        string storage = Directory.CreateTempSubdirectory().FullName;
+        Directory.CreateDirectory(Path.Combine(storage, "RecordFace01.wav"));
+        Play.ToMenu(storage: storage);
         DemoVar.RecordPath = "kept";
-        Assert.False(SavWav.Save("no such folder/RecordFace01", AudioClip.Create("MyRecord", 100, 1, 44100, false, false)));
+        string log = Play.Run((ToRecorder + "|4 tap record icon record|5 tap record icon stop record|6 show Main Camera").Split('|'));
+        Assert.Contains("SavWav: ", log);
         Assert.Equal("kept", DemoVar.RecordPath);
+        Assert.Equal(0, DataInMemory.LoadInt("RecordFlag01"));
+        Assert.True(Play.Obj("record icon record").transform.localPosition.x < 2000);
+        Assert.True(Play.Obj("record icon stop record").transform.localPosition.x > 4000);
+        log = Play.Run("7 tap Record screen BackMenu", "8 show Main Camera");
+        Assert.Contains("camera at (0, 1000, 0)", log);
     }
 }

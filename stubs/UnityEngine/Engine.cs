@@ -64,6 +64,7 @@ namespace UnityEngine
                 pendingDestroy.RemoveAt(0);
                 if (obj is GameObject go) DestroyObject(go);
                 else if (obj is Component c) DestroyComponent(c);
+                else obj.destroyed = true;
             }
             if (levelToLoad >= 0)
             {
@@ -82,7 +83,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
-            if (obj is GameObject || obj is Component) pendingDestroy.Add(obj);
+            if (!(obj is null)) pendingDestroy.Add(obj);
         }
 
         static void DestroyObject(GameObject go)
