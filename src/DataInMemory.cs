@@ -26,8 +26,7 @@ public static class DataInMemory
 	public static string LoadString(string Key)
 	{
 		// A key that was never saved returns the PlayerPrefs default rather than throwing.
-		string res = PlayerPrefs.GetString(Key);
-		return res;
+		return PlayerPrefs.GetString(Key);
 	}
 	
 	//int

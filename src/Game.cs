@@ -39,9 +39,9 @@ public class Game : MonoBehaviour {
   /// </summary>
   public static AudioSource play_sound(string name)
   {
-    AudioSource aa = obj(name).audio;
-    aa.Play();
-    return aa;
+    AudioSource source = obj(name).audio;
+    source.Play();
+    return source;
   }
 
   public static GameObject obj(string name)
@@ -56,7 +56,7 @@ public class Game : MonoBehaviour {
   public static void obj_off(string name)
   {
     if (GameObject.Find(name).transform.localPosition.x < 2000){
-      GameObject.Find(name).transform.localPosition = new Vector3(GameObject.Find(name).transform.localPosition.x*1+5000
+      GameObject.Find(name).transform.localPosition = new Vector3(GameObject.Find(name).transform.localPosition.x+5000
                                                             , GameObject.Find(name).transform.localPosition.y
                                                             , GameObject.Find(name).transform.localPosition.z);
     }
@@ -65,7 +65,7 @@ public class Game : MonoBehaviour {
   public static void obj_off(GameObject obj)
   {
     if (obj.transform.localPosition.x < 2000){
-      obj.transform.localPosition = new Vector3(obj.transform.localPosition.x*1+5000
+      obj.transform.localPosition = new Vector3(obj.transform.localPosition.x+5000
                                                             , obj.transform.localPosition.y
                                                             , obj.transform.localPosition.z);
     }
@@ -78,7 +78,7 @@ public class Game : MonoBehaviour {
   public static void obj_on(string name)
   {
     if (GameObject.Find(name).transform.localPosition.x > 4000){
-      GameObject.Find(name).transform.localPosition = new Vector3(GameObject.Find(name).transform.localPosition.x*1-5000
+      GameObject.Find(name).transform.localPosition = new Vector3(GameObject.Find(name).transform.localPosition.x-5000
                                                             , GameObject.Find(name).transform.localPosition.y
                                                             , GameObject.Find(name).transform.localPosition.z);
     }
@@ -87,7 +87,7 @@ public class Game : MonoBehaviour {
   public static void obj_on(GameObject obj)
   {
     if (obj.transform.localPosition.x > 4000){
-      obj.transform.localPosition = new Vector3(obj.transform.localPosition.x*1-5000
+      obj.transform.localPosition = new Vector3(obj.transform.localPosition.x-5000
                                                             , obj.transform.localPosition.y
                                                             , obj.transform.localPosition.z);
     }
@@ -99,41 +99,41 @@ public class Game : MonoBehaviour {
   /// </summary>
   public static void move_to(GameObject obj, float time, float x, float y, float z, string end_function)
   {
-    Hashtable tuika = new Hashtable();
-    tuika.Add("easeType",iTween.EaseType.linear);
-    tuika.Add("time", time);
-    tuika.Add("delay", 0f);
-    tuika.Add("loopType", "none");
-    tuika.Add("oncomplete", end_function);
-    tuika.Add("oncompletetarget",obj);
-    tuika.Add("x",x);//移動後のx座標
-    tuika.Add("y",y);//移動後のy座標
-    tuika.Add("z",z);//移動後のz座標
-    iTween.MoveTo(obj, tuika);
+    Hashtable args = new Hashtable();
+    args.Add("easeType",iTween.EaseType.linear);
+    args.Add("time", time);
+    args.Add("delay", 0f);
+    args.Add("loopType", "none");
+    args.Add("oncomplete", end_function);
+    args.Add("oncompletetarget",obj);
+    args.Add("x",x);//移動後のx座標
+    args.Add("y",y);//移動後のy座標
+    args.Add("z",z);//移動後のz座標
+    iTween.MoveTo(obj, args);
   }
 
-  public static void destroy_component(GameObject obj, string ss)
+  public static void destroy_component(GameObject obj, string script_name)
   {
-    if (obj.GetComponent(ss) != null) {
-      Destroy(obj.GetComponent(ss));
+    if (obj.GetComponent(script_name) != null) {
+      Destroy(obj.GetComponent(script_name));
     }
   }
 
-  public static void play_anim(GameObject obj, string ss)
+  public static void play_anim(GameObject obj, string clip_name)
   {
-    obj.animation.Play(ss);
+    obj.animation.Play(clip_name);
   }
 
   /// <summary>
   /// Shows the clip's first frame and stops: enabling the state at time 0 lets Sample apply that
   /// pose, and disabling it before Stop keeps the object at that pose.
   /// </summary>
-  public static void stop_anim(GameObject obj, string ss)
+  public static void stop_anim(GameObject obj, string clip_name)
   {
-    obj.animation[ss].time = 0.0f;
-    obj.animation[ss].enabled = true;
+    obj.animation[clip_name].time = 0.0f;
+    obj.animation[clip_name].enabled = true;
     obj.animation.Sample(); // apply animation at time = 0.0f locally
-    obj.animation[ss].enabled = false;
+    obj.animation[clip_name].enabled = false;
     obj.animation.Stop();
   }
 
@@ -235,14 +235,14 @@ public class Game : MonoBehaviour {
   }
 
 
-  public static  void set_angel(GameObject obj, Vector3 vv)
+  public static  void set_angel(GameObject obj, Vector3 angles)
   {
-    obj.transform.localEulerAngles = vv;
+    obj.transform.localEulerAngles = angles;
   }
 
-  public static  void rotate_to(GameObject obj, Vector3 vv)
+  public static  void rotate_to(GameObject obj, Vector3 angles)
   {
-    iTween.RotateTo(obj, iTween.Hash("rotation", vv, "easetype", iTween.EaseType.easeInOutSine, "time", 0.5f));
+    iTween.RotateTo(obj, iTween.Hash("rotation", angles, "easetype", iTween.EaseType.easeInOutSine, "time", 0.5f));
   }
 
   /// <summary>

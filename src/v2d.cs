@@ -20,13 +20,13 @@ public class v2d {
 	public static void SetAlpha(GameObject obj, float a)
 	{
 		tk2dSprite sp = GetSp(obj);
-		Color cc = sp.color;
-		cc.a = a;
-		sp.color = cc;
+		Color color = sp.color;
+		color.a = a;
+		sp.color = color;
 	}
 
-	public static void SetScale(GameObject obj, Vector3 vv)
+	public static void SetScale(GameObject obj, Vector3 scale)
 	{
-		GetSp(obj).scale = vv;
+		GetSp(obj).scale = scale;
 	}
 }
