@@ -12,7 +12,7 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 	
 	void Awake(){
 		
-		float app_screen_width = DemoVar.OrthographicSize*2.0f*((float)Screen.width/(float)Screen.height);
+		float app_screen_width = DemoVar.OrthographicSize*2.0f*((float)Screen.width/Screen.height);
 		MoveMaxX = (app_screen_width/2.0f)-110.0f;
 	}
 	

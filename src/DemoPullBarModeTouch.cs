@@ -39,7 +39,7 @@ public class DemoPullBarModeTouch : MonoBehaviour {
 
 		float OSize = DemoVar.OrthographicSize;
 		float height = OSize * 2;
-		float ScreenWidth = height * ( (float)Screen.width / (float)Screen.height ) ;
+		float ScreenWidth = height * ( (float)Screen.width / Screen.height ) ;
 		float BarRatio = 0.703125f;
 		float x = ScreenWidth * BarRatio / 2 ;
 

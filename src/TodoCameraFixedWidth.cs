@@ -20,7 +20,7 @@ public class TodoCameraFixedWidth : MonoBehaviour
     }
 
     float closeupWidth = 864.0f;
-    float screenAspect = (float)Screen.width / (float)Screen.height;
+    float screenAspect = (float)Screen.width / Screen.height;
     if ( screenAspect <= 1.5f ) {
       closeupWidth = 864.0f;
     } else {

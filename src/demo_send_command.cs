@@ -220,7 +220,7 @@ public class demo_send_command : MonoBehaviour
 		{
 			return;
 		}
-		if(cmd == (byte)0x00)
+		if(cmd == 0x00)
 		{
 			return;
 		}
@@ -233,7 +233,7 @@ public class demo_send_command : MonoBehaviour
 		
 		if(CheckSumEnable)
 		{
-			cmd2 = (int)cmd;
+			cmd2 = cmd;
 			cmd2 <<= 8;
 			cmd2 |= data;
 			cmd2 |= (CheckSum <<14);
@@ -241,7 +241,7 @@ public class demo_send_command : MonoBehaviour
 		}
 		else
 		{
-			cmd2 = (int)cmd;
+			cmd2 = cmd;
 		}
 		
 		for(int i=0;i<SendCommandTimes;i++)
@@ -251,7 +251,7 @@ public class demo_send_command : MonoBehaviour
 			OtherCommand_cnt1 %= OtherCommandNum;
 		}
 		
-		if(cmd == (byte)0x09)
+		if(cmd == 0x09)
 		{
 			for(int i=0;i<SendCommandTimes;i++)
 			{
@@ -270,7 +270,7 @@ public class demo_send_command : MonoBehaviour
 		{
 			return;
 		}
-		if(cmd == (byte)0x00)
+		if(cmd == 0x00)
 		{
 			return;
 		}
@@ -282,7 +282,7 @@ public class demo_send_command : MonoBehaviour
 		
 		if(CheckSumEnable)
 		{
-			cmd2 = (int)cmd;
+			cmd2 = cmd;
 			cmd2 <<= 8;
 			cmd2 |= data;
 			cmd2 |= (CheckSum <<14);
@@ -290,7 +290,7 @@ public class demo_send_command : MonoBehaviour
 		}
 		else
 		{
-			cmd2 = (int)cmd;
+			cmd2 = cmd;
 		}
 		
 		plugins.write(cmd2);

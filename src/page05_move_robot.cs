@@ -123,7 +123,7 @@ public class page05_move_robot : MonoBehaviour
 	
 	void count_angle(int list_cnt)
 	{
-		robot_angle = 90 - Mathf.Atan2(page05_test_draw.record_xy[list_cnt +1].y - page05_test_draw.record_xy[list_cnt].y, page05_test_draw.record_xy[list_cnt +1].x - page05_test_draw.record_xy[list_cnt].x)* 180 / (float)3.1415926;
+		robot_angle = 90 - Mathf.Atan2(page05_test_draw.record_xy[list_cnt +1].y - page05_test_draw.record_xy[list_cnt].y, page05_test_draw.record_xy[list_cnt +1].x - page05_test_draw.record_xy[list_cnt].x)* 180 / 3.1415926f;
 	}
 	void count_distance(int list_cnt)
 	{
@@ -132,7 +132,7 @@ public class page05_move_robot : MonoBehaviour
 	
 	void move_robot(int move_cnt)
 	{
-		Vector3 vv = new Vector3(page05_test_draw.record_xy[move_cnt+1].x, page05_test_draw.record_xy[move_cnt+1].y, 400);
+		Vector3 target = new Vector3(page05_test_draw.record_xy[move_cnt+1].x, page05_test_draw.record_xy[move_cnt+1].y, 400);
 		
 		count_distance(move_cnt);
 		
@@ -149,14 +149,14 @@ public class page05_move_robot : MonoBehaviour
 		Hashtable move_h = new Hashtable();
 		move_h.Add("easeType", iTween.EaseType.linear);
 		move_h.Add("time", time);
-		move_h.Add("delay", (float)0f);
+		move_h.Add("delay", 0f);
 		move_h.Add("loopType", "none");
 		move_h.Add("oncomplete", "move_robot_end");
 		move_h.Add("oncompleteparams", "end");
 		move_h.Add("oncompletetarget", gameObject);
-		move_h.Add("x", vv.x);
-		move_h.Add("y", vv.y);
-		move_h.Add("z", vv.z);
+		move_h.Add("x", target.x);
+		move_h.Add("y", target.y);
+		move_h.Add("z", target.z);
 		
 		iTween.MoveTo(gameObject, move_h);
 		
