@@ -21,8 +21,8 @@ public class DemoAutoRunScript : MonoBehaviour
 		AutoControlLastFlow = 0;
 		ChangeFaceTime = 0;
 		
-		DemoMusicControl m = Game.obj ("Music screen").GetComponent<DemoMusicControl> ();
-		m.start_play ();
+		DemoMusicControl vDemoMusicControl = Game.obj ("Music screen").GetComponent<DemoMusicControl> ();
+		vDemoMusicControl.start_play ();
 		
 	}
 	
@@ -34,8 +34,8 @@ public class DemoAutoRunScript : MonoBehaviour
 		{
 			ChangeFaceTime = 0;
 			GameObject face = Game.obj ("FaceControl");
-			DemoFaceControl dfc = face.GetComponent<DemoFaceControl>();
-			dfc.ChangeRandomFace();
+			DemoFaceControl vDemoFaceControl = face.GetComponent<DemoFaceControl>();
+			vDemoFaceControl.ChangeRandomFace();
 		}
 		
 		
@@ -76,8 +76,8 @@ public class DemoAutoRunScript : MonoBehaviour
 	
 	void OnDestroy()
 	{
-		DemoMusicControl m = Game.obj ("Music screen").GetComponent<DemoMusicControl> ();
-		m.stop_play ();
+		DemoMusicControl vDemoMusicControl = Game.obj ("Music screen").GetComponent<DemoMusicControl> ();
+		vDemoMusicControl.stop_play ();
 		// Sends the same command 9 that each move ends with, so leaving the demo does not leave a
 		// move command active.
 		demo_send_command.send (9, 0);
@@ -106,18 +106,18 @@ public class DemoAutoRunScript : MonoBehaviour
 	IEnumerator AutoRight()
 	{
 		// Integer arguments give 15–39, so the turn lasts 1.5 to 3.9 seconds after dividing by 10.
-		float n = UnityEngine.Random.Range(15, 40);
+		float tenths = UnityEngine.Random.Range(15, 40);
 		demo_send_command.send_a_command(3, 0);
-		yield return new WaitForSeconds(n/10);
+		yield return new WaitForSeconds(tenths/10);
 		demo_send_command.send_a_command(9, 0);
 		AutoControlFlow = 0;
 		yield break;
 	}
 	IEnumerator AutoLeft()
 	{
-		float n = UnityEngine.Random.Range(15, 40);
+		float tenths = UnityEngine.Random.Range(15, 40);
 		demo_send_command.send_a_command(4, 0);
-		yield return new WaitForSeconds(n/10);
+		yield return new WaitForSeconds(tenths/10);
 		demo_send_command.send_a_command(9, 0);
 		AutoControlFlow = 0;
 		yield break;

@@ -10,9 +10,9 @@ public class DemoBTIconInit : MonoBehaviour {
 		// Example: size 384 on a 16:9 screen gives width 1365.3, so x becomes 682.7 − 80 = 602.7.
 		float ortographicWidth = (DemoVar.OrthographicSize * 2)*((float)Screen.width/Screen.height);
 		float x = ortographicWidth/2 - 80;
-		Vector3 vv = this.gameObject.transform.localPosition;
-		vv.x = x;
-		this.gameObject.transform.localPosition = vv;
+		Vector3 position = this.gameObject.transform.localPosition;
+		position.x = x;
+		this.gameObject.transform.localPosition = position;
 	}
 	
 	void Start() 

@@ -31,27 +31,27 @@ public class DemoBtStatusAction : MonoBehaviour {
 			{
 				EffectTime = 0;
 				
-			tk2dSprite tks = v2d.GetSp(obj);
+			tk2dSprite sprite = v2d.GetSp(obj);
 			// A sprite matching none of these names is left unchanged.
-			if(tks.spriteId == tks.GetSpriteIdByName("bt_off")) {
+			if(sprite.spriteId == sprite.GetSpriteIdByName("bt_off")) {
 				
 				v2d.ChangeSp(obj, "bt_on01");
 			}
-			else if(tks.spriteId == tks.GetSpriteIdByName("bt_on01")) {
+			else if(sprite.spriteId == sprite.GetSpriteIdByName("bt_on01")) {
 					v2d.ChangeSp(obj, "bt_on02");
 				}
-				else if(tks.spriteId == tks.GetSpriteIdByName("bt_on02")) {
+				else if(sprite.spriteId == sprite.GetSpriteIdByName("bt_on02")) {
 					v2d.ChangeSp(obj, "bt_on03");
 				}
-				else if(tks.spriteId == tks.GetSpriteIdByName("bt_on03")) {
+				else if(sprite.spriteId == sprite.GetSpriteIdByName("bt_on03")) {
 					v2d.ChangeSp(obj, "bt_on01");
 				}
 			}
 		} 
 		else 
 		{
-			tk2dSprite tks = v2d.GetSp(obj);
-			if(tks.spriteId != tks.GetSpriteIdByName("bt_off")) {
+			tk2dSprite sprite = v2d.GetSp(obj);
+			if(sprite.spriteId != sprite.GetSpriteIdByName("bt_off")) {
 				
 				v2d.ChangeSp(obj, "bt_off");
 			}

@@ -11,16 +11,16 @@ public class DemoConnectWindows : MonoBehaviour
 	public static int flow = 0;
 	float move_x;
 	float speed = 400;
-	Vector3 vv ;
+	Vector3 position ;
 	// Use this for initialization
 	void Start () 
 	{
 		move_x = 231;
 		flow = 0;
 		
-		vv = Game.obj ("Main Camera").transform.localPosition ;
+		position = Game.obj ("Main Camera").transform.localPosition ;
 		Game.obj ("Connect screen/Connect line").transform.localPosition = new Vector3(-231, -56, 690);
-		Game.obj ("Connect screen").transform.localPosition = vv;
+		Game.obj ("Connect screen").transform.localPosition = position;
 	}
 	
 	// Update is called once per frame
@@ -29,31 +29,31 @@ public class DemoConnectWindows : MonoBehaviour
 		switch (flow) 
 		{
 		case 0 :
-			vv = Game.obj ("Connect screen/Connect line").transform.localPosition ;
-			if(vv.x < 231)
+			position = Game.obj ("Connect screen/Connect line").transform.localPosition ;
+			if(position.x < 231)
 			{
-				vv.x += Time.deltaTime * speed;
-				Game.obj ("Connect screen/Connect line").transform.localPosition = vv;
+				position.x += Time.deltaTime * speed;
+				Game.obj ("Connect screen/Connect line").transform.localPosition = position;
 			}
 			else
 			{
 				// Clamping to exactly 231 discards overshoot before reversing direction.
-				vv.x = 231;
-				Game.obj ("Connect screen/Connect line").transform.localPosition = vv;
+				position.x = 231;
+				Game.obj ("Connect screen/Connect line").transform.localPosition = position;
 				flow = 1;
 			}
 			break;
 		case 1:
-			vv = Game.obj ("Connect screen/Connect line").transform.localPosition ;
-			if(vv.x > -231)
+			position = Game.obj ("Connect screen/Connect line").transform.localPosition ;
+			if(position.x > -231)
 			{
-				vv.x -= Time.deltaTime * speed;
-				Game.obj ("Connect screen/Connect line").transform.localPosition = vv;
+				position.x -= Time.deltaTime * speed;
+				Game.obj ("Connect screen/Connect line").transform.localPosition = position;
 			}
 			else
 			{
-				vv.x = -231;
-				Game.obj ("Connect screen/Connect line").transform.localPosition = vv;
+				position.x = -231;
+				Game.obj ("Connect screen/Connect line").transform.localPosition = position;
 				flow = 0;
 			}
 			break;

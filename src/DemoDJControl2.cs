@@ -379,22 +379,22 @@ public class DemoDJControl2 : MonoBehaviour {
 		}
 	}
 	
-	void set_volume(float vv)
+	void set_volume(float volume)
 	{
 		
 		
 		Vector3 vPosition1 = Game.obj("Dj Screen/dj valume ball").transform.localPosition;
-		vPosition1.x = (vv*135.0f)+310.0f;
+		vPosition1.x = (volume*135.0f)+310.0f;
 		Game.obj("Dj Screen/dj valume ball").transform.localPosition = vPosition1;
 		
 		if(vDemoPlayDeviceMp3 != null)
-			vDemoPlayDeviceMp3.SetVolume(vv);
+			vDemoPlayDeviceMp3.SetVolume(volume);
 		
 		Vector3 vPosition2 = VolumeLine.transform.localPosition;
 	
-		v2d.SetScale(VolumeLine,new Vector3(200.0f,100.0f*vv,200.0f));
-		float difz1 = 209.0f*vv;
-		vPosition2.x = (271.5f + (difz1/2.0f));
+		v2d.SetScale(VolumeLine,new Vector3(200.0f,100.0f*volume,200.0f));
+		float length = 209.0f*volume;
+		vPosition2.x = (271.5f + (length/2.0f));
 		VolumeLine.transform.localPosition = vPosition2;
 	}
 	
@@ -406,16 +406,16 @@ public class DemoDJControl2 : MonoBehaviour {
 		vPosition1.x = x;
 		Game.obj("Dj Screen/dj valume ball").transform.localPosition = vPosition1;
 		
-		float vv = (x-310.0f)/135.0f;
+		float volume = (x-310.0f)/135.0f;
 		
 		if(vDemoPlayDeviceMp3 != null)
-			vDemoPlayDeviceMp3.SetVolume(vv);
+			vDemoPlayDeviceMp3.SetVolume(volume);
 		
 		Vector3 vPosition2 = VolumeLine.transform.localPosition;
 	
-		v2d.SetScale(VolumeLine,new Vector3(200.0f,100.0f*vv,200.0f));
-		float difz1 = 209.0f*vv;
-		vPosition2.x = (271.5f + (difz1/2.0f));
+		v2d.SetScale(VolumeLine,new Vector3(200.0f,100.0f*volume,200.0f));
+		float length = 209.0f*volume;
+		vPosition2.x = (271.5f + (length/2.0f));
 		VolumeLine.transform.localPosition = vPosition2;
 	}
 	
@@ -443,13 +443,13 @@ public class DemoDJControl2 : MonoBehaviour {
 		if(button_hold)
 		{
 			
-			Vector3 vv = Game.get_touch_move();
+			Vector3 point = Game.get_touch_move();
 			
-			if(vv.x < -1690) vv.x = -1690;
-			if(vv.x > -1555) vv.x = -1555;
-			vv.x = vv.x + 2000;
+			if(point.x < -1690) point.x = -1690;
+			if(point.x > -1555) point.x = -1555;
+			point.x = point.x + 2000;
 			
-			set_volume2(vv.x);
+			set_volume2(point.x);
 			
 		}
 		

@@ -6,8 +6,8 @@ using UnityEngine;
 
 public class DemoMainmenuEffect01 : MonoBehaviour {
 	int flow;
-	Vector3 vv;
-	float tt;
+	Vector3 scale;
+	float step;
 	float speed = 3;
 
 	// Use this for initialization
@@ -19,29 +19,29 @@ public class DemoMainmenuEffect01 : MonoBehaviour {
 	void Update () {
 		switch (flow) {
 		case 0:
-			vv = gameObject.transform.localScale;
-			tt = Time.deltaTime * speed;
-			vv.x += tt;
-			vv.y += tt;
+			scale = gameObject.transform.localScale;
+			step = Time.deltaTime * speed;
+			scale.x += step;
+			scale.y += step;
 			// Clamping means a long frame lands exactly on 1.2 instead of overshooting.
-			if(vv.x>1.2f){
-				vv.x=1.2f;
-				vv.y=1.2f;
+			if(scale.x>1.2f){
+				scale.x=1.2f;
+				scale.y=1.2f;
 				flow++;
 			}
-			gameObject.transform.localScale =vv;
+			gameObject.transform.localScale =scale;
 			break;
 		case 1:
-			vv = gameObject.transform.localScale;
-			tt = Time.deltaTime * speed;
-			vv.x -= tt;
-			vv.y -= tt;
-			if(vv.x<1f){
-				vv.x=1f;
-				vv.y=1f;
+			scale = gameObject.transform.localScale;
+			step = Time.deltaTime * speed;
+			scale.x -= step;
+			scale.y -= step;
+			if(scale.x<1f){
+				scale.x=1f;
+				scale.y=1f;
 				flow++;
 			}
-			gameObject.transform.localScale =vv;
+			gameObject.transform.localScale =scale;
 			break;
 		case 2:
 			flow++;

@@ -6,8 +6,8 @@ using UnityEngine;
 
 public class DemoMainmenuEffect02 : MonoBehaviour {
 	int flow;
-	Vector3 vv;
-	float tt;
+	Vector3 scale;
+	float step;
 	float speed = 1;
 
 	// Use this for initialization
@@ -19,16 +19,16 @@ public class DemoMainmenuEffect02 : MonoBehaviour {
 	void Update () {
 		switch (flow) {
 		case 0:
-			vv = gameObject.transform.localScale;
-			tt = Time.deltaTime * speed;
-			vv.x -= tt;
-			vv.y -= tt;
-			if(vv.x<0.8f){
-				vv.x=0.8f;
-				vv.y=0.8f;
+			scale = gameObject.transform.localScale;
+			step = Time.deltaTime * speed;
+			scale.x -= step;
+			scale.y -= step;
+			if(scale.x<0.8f){
+				scale.x=0.8f;
+				scale.y=0.8f;
 				flow++;
 			}
-			gameObject.transform.localScale =vv;
+			gameObject.transform.localScale =scale;
 			break;
 		case 1:
 			flow++;

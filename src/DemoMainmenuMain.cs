@@ -181,9 +181,9 @@ public class DemoMainmenuMain : MonoBehaviour {
         }
     }
 
-    private void CheckTouchIcon(string ss)//检测触摸按键
+    private void CheckTouchIcon(string colliderName)//检测触摸按键
     {
-        if(ss == "Mainmenu bg 01")
+        if(colliderName == "Mainmenu bg 01")
         {
             if (IconSelect == 0)
             {
@@ -192,7 +192,7 @@ public class DemoMainmenuMain : MonoBehaviour {
             }
         }
 
-        if (ss == "Mainmenu bg 02")
+        if (colliderName == "Mainmenu bg 02")
         {
             if (IconSelect == 1)
             {
@@ -201,7 +201,7 @@ public class DemoMainmenuMain : MonoBehaviour {
             }
         }
 
-        if (ss == "Mainmenu bg 03")
+        if (colliderName == "Mainmenu bg 03")
         {
             if ((DemoVar.APP_BAD_VERSION == 1))
             {
@@ -222,7 +222,7 @@ public class DemoMainmenuMain : MonoBehaviour {
             }
         }
 
-        if (ss == "Mainmenu bg 04")
+        if (colliderName == "Mainmenu bg 04")
         {
             if (IconSelect == 3)
             {
@@ -231,7 +231,7 @@ public class DemoMainmenuMain : MonoBehaviour {
             }
         }
 
-        if (ss == "Mainmenu bg 05")
+        if (colliderName == "Mainmenu bg 05")
         {
             if (IconSelect == 4)
             {
@@ -240,7 +240,7 @@ public class DemoMainmenuMain : MonoBehaviour {
             }
         }
 
-        if (ss == "Mainmenu bg 06") 
+        if (colliderName == "Mainmenu bg 06") 
         {
             if (IconSelect == 5)
             {
@@ -415,24 +415,24 @@ public class DemoMainmenuMain : MonoBehaviour {
 
         for (int i = 0; i < 6; i++)
         {
-            Vector3 vv = frame_array[i].transform.localPosition;
-            vv.x -= MoveLenth;
-            frame_array[i].transform.localPosition = vv;
+            Vector3 position = frame_array[i].transform.localPosition;
+            position.x -= MoveLenth;
+            frame_array[i].transform.localPosition = position;
         }
         
         for(int i=0;i<6;i++)
         {
             if (frame_array[i].transform.localPosition.x < (-1680))//换位置
             {
-                Vector3 vv = frame_array[i].transform.localPosition;
-                vv.x += (1680*2);
-                frame_array[i].transform.localPosition = vv;
+                Vector3 position = frame_array[i].transform.localPosition;
+                position.x += (1680*2);
+                frame_array[i].transform.localPosition = position;
             }
             else if (frame_array[i].transform.localPosition.x > (1120))//换位置
             {
-                Vector3 vv = frame_array[i].transform.localPosition;
-                vv.x -= (1680*2);
-                frame_array[i].transform.localPosition = vv;
+                Vector3 position = frame_array[i].transform.localPosition;
+                position.x -= (1680*2);
+                frame_array[i].transform.localPosition = position;
             }
         }
     }

@@ -17,33 +17,33 @@ public class DemoMainmenuMoveLine : MonoBehaviour {
         obj[0].transform.Translate(new Vector3(300 * Time.deltaTime, 0, 0));
         if (obj[0].transform.localPosition.x > 1500)
         {
-            Vector3 vv = obj[0].transform.localPosition;
-            vv.x -= 3000;
-            obj[0].transform.localPosition = vv;
+            Vector3 position = obj[0].transform.localPosition;
+            position.x -= 3000;
+            obj[0].transform.localPosition = position;
         }
 
         obj[1].transform.Translate(new Vector3(300 * Time.deltaTime, 0, 0));
         if (obj[1].transform.localPosition.x > 1500)
         {
-            Vector3 vv = obj[1].transform.localPosition;
-            vv.x -= 3000;
-            obj[1].transform.localPosition = vv;
+            Vector3 position = obj[1].transform.localPosition;
+            position.x -= 3000;
+            obj[1].transform.localPosition = position;
         }
 
         obj[2].transform.Translate(new Vector3(-300 * Time.deltaTime, 0, 0));
         if (obj[2].transform.localPosition.x < -1500)
         {
-            Vector3 vv = obj[2].transform.localPosition;
-            vv.x += 3000;
-            obj[2].transform.localPosition = vv;
+            Vector3 position = obj[2].transform.localPosition;
+            position.x += 3000;
+            obj[2].transform.localPosition = position;
         }
 
         obj[3].transform.Translate(new Vector3(-300 * Time.deltaTime, 0, 0));
         if (obj[3].transform.localPosition.x < -1500)
         {
-            Vector3 vv = obj[3].transform.localPosition;
-            vv.x += 3000;
-            obj[3].transform.localPosition = vv;
+            Vector3 position = obj[3].transform.localPosition;
+            position.x += 3000;
+            obj[3].transform.localPosition = position;
         }
 	}
 }

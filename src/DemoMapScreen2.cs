@@ -91,16 +91,16 @@ public class DemoMapScreen2 : MonoBehaviour
             case 0://选择动作
                 
                 AutoControlFlow = 99;
-                float ss_Dleay = Random.Range(1f, 2f);
-                int  ss = 0;
+                float delaytime = Random.Range(1f, 2f);
+                int  nextflow = 0;
 
-                ss = Random.Range(0, 3);
-                while(ss == AutoControlLastFlow)//保证2次动作不一样
+                nextflow = Random.Range(0, 3);
+                while(nextflow == AutoControlLastFlow)//保证2次动作不一样
                 {
-                    ss = Random.Range(0, 3);
+                    nextflow = Random.Range(0, 3);
                 }
-                AutoControlLastFlow = ss;
-                StartCoroutine(AutoDelay(ss_Dleay, ss));//用协程等待
+                AutoControlLastFlow = nextflow;
+                StartCoroutine(AutoDelay(delaytime, nextflow));//用协程等待
 
                 break;
 
@@ -162,50 +162,50 @@ public class DemoMapScreen2 : MonoBehaviour
 
     IEnumerator AutoRight()//自动右转
     {
-        float ss = Random.Range(15, 40);
-        RunRight(ss / 10.0f);
+        float tenths = Random.Range(15, 40);
+        RunRight(tenths / 10.0f);
         demo_send_command.send_a_command(3, 0);
-        yield return new WaitForSeconds(ss / 10.0f);
+        yield return new WaitForSeconds(tenths / 10.0f);
 
         demo_send_command.send_a_command(9, 0);
 
         AutoControlFlow = 0;
 
         //避免右边差别累加
-        Vector3 vv = Game.obj("Control 05 screen/Control 05 robot").transform.localEulerAngles;
-        while(vv.z > 360)
+        Vector3 angles = Game.obj("Control 05 screen/Control 05 robot").transform.localEulerAngles;
+        while(angles.z > 360)
         {
-            vv.z -= 360;
+            angles.z -= 360;
         }
-        while (vv.z < 0)
+        while (angles.z < 0)
         {
-            vv.z += 360;
+            angles.z += 360;
         }
-        Game.obj("Control 05 screen/Control 05 robot").transform.localEulerAngles = vv;
+        Game.obj("Control 05 screen/Control 05 robot").transform.localEulerAngles = angles;
     }
 
     IEnumerator AutoLeft()//自动左转
     {
-        float ss = Random.Range(15, 40);
-        RunLeft(ss / 10.0f);
+        float tenths = Random.Range(15, 40);
+        RunLeft(tenths / 10.0f);
         demo_send_command.send_a_command(4, 0);
-        yield return new WaitForSeconds(ss / 10.0f);
+        yield return new WaitForSeconds(tenths / 10.0f);
 
         demo_send_command.send_a_command(9, 0);
 
         AutoControlFlow = 0;
 
         //避免右边差别累加
-        Vector3 vv = Game.obj("Control 05 screen/Control 05 robot").transform.localEulerAngles;
-        while (vv.z > 360)
+        Vector3 angles = Game.obj("Control 05 screen/Control 05 robot").transform.localEulerAngles;
+        while (angles.z > 360)
         {
-            vv.z -= 360;
+            angles.z -= 360;
         }
-        while (vv.z < 0)
+        while (angles.z < 0)
         {
-            vv.z += 360;
+            angles.z += 360;
         }
-        Game.obj("Control 05 screen/Control 05 robot").transform.localEulerAngles = vv;
+        Game.obj("Control 05 screen/Control 05 robot").transform.localEulerAngles = angles;
     }
 
     private void RunForward(float time)//前进

@@ -38,7 +38,7 @@ public class DemoMusicControl : MonoBehaviour {
 	private string Touch3_BeginTouch = string.Empty;
 
 	void Awake() {
-		float width = (((float)DemoVar.OrthographicSize * 2f) * ((float)Screen.width / (float)Screen.height));
+		float width = ((DemoVar.OrthographicSize * 2f) * ((float)Screen.width / Screen.height));
 		float x = (width / 2f) - 100f;
 		ValumeBallX = x;
 		Game.obj("Music screen/music valume bg").transform.localPosition = new Vector3(x, -72f, 993f);
@@ -113,8 +113,8 @@ public class DemoMusicControl : MonoBehaviour {
 		}
 	}
 
-	private void set_volume(float vv) {
-		valume = vv;
+	private void set_volume(float volume) {
+		valume = volume;
 		Game.obj("Music screen/music valume ball").transform.localPosition = new Vector3(ValumeBallX, 120f - (346f * valume), 991f);
 		if(BEAT_DETECTION_MODE) {
 			vDemoPlayMp3WithBeatDetection.SetVolume(valume);
@@ -123,12 +123,11 @@ public class DemoMusicControl : MonoBehaviour {
 			plugins.RandomMP3SetValume(valume);
 		}
 
-		float value2 = valume;
-		Vector3 v2 = VolumeBar.transform.localPosition;
-		v2d.SetScale(VolumeBar, new Vector3(200f, 200f * value2, 200f));
-		float ddd = 418f * value2;
-		v2.y = -262f + (ddd / 2f);
-		VolumeBar.transform.localPosition = v2;
+		Vector3 position = VolumeBar.transform.localPosition;
+		v2d.SetScale(VolumeBar, new Vector3(200f, 200f * valume, 200f));
+		float length = 418f * valume;
+		position.y = -262f + (length / 2f);
+		VolumeBar.transform.localPosition = position;
 	}
 
 	private void set_volume2(float y) {
@@ -141,12 +140,11 @@ public class DemoMusicControl : MonoBehaviour {
 			plugins.RandomMP3SetValume(valume);
 		}
 
-		float value2 = valume;
-		Vector3 v2 = VolumeBar.transform.localPosition;
-		v2d.SetScale(VolumeBar, new Vector3(200f, 200f * value2, 200f));
-		float ddd = 418f * value2;
-		v2.y = -262f + (ddd / 2f);
-		VolumeBar.transform.localPosition = v2;
+		Vector3 position = VolumeBar.transform.localPosition;
+		v2d.SetScale(VolumeBar, new Vector3(200f, 200f * valume, 200f));
+		float length = 418f * valume;
+		position.y = -262f + (length / 2f);
+		VolumeBar.transform.localPosition = position;
 	}
 
 	private void CheckTouch() {

@@ -5,7 +5,7 @@ using Endgame;
 
 public class DemoMusicListView : MonoBehaviour {
     public Endgame.ListView ListView;
-	private	bool isBug2;
+	private	bool hasBlankRow;
 	private void Start () {
 		ListView.ItemActivate += OnItemActivated;
 	}
@@ -34,13 +34,13 @@ public class DemoMusicListView : MonoBehaviour {
 	   
 		ListView.SuspendLayout();
 		if(filename.Length != 2) {
-			isBug2 = false;
+			hasBlankRow = false;
 			for(int k=0; k < filename.Length; k++) {
 				AddListViewItem(filename[k]);
 			}
 		}
 		else {// if filename.Length == 2
-			isBug2 = true;
+			hasBlankRow = true;
 			for(int k=0; k < filename.Length; k++) {
 				AddListViewItem(filename[k]);
 			}
@@ -62,17 +62,17 @@ public class DemoMusicListView : MonoBehaviour {
 	private void OnItemActivated(object sender, EventArgs e) {
 		Endgame.ListView listView = (Endgame.ListView)sender;
 		Endgame.ListViewItem listViewItem = listView.SelectedItems[0];
-		if(isBug2 && listViewItem.Index == 2)
+		if(hasBlankRow && listViewItem.Index == 2)
 			return;
 		if(DemoVar.ScreenStatus == 7) {
-			DemoDJControl2 vvv = Game.obj("Dj Screen").GetComponent<DemoDJControl2>();
-			if(vvv != null)
-				vvv.PlayListMusic(listViewItem.Index);
+			DemoDJControl2 vDemoDJControl2 = Game.obj("Dj Screen").GetComponent<DemoDJControl2>();
+			if(vDemoDJControl2 != null)
+				vDemoDJControl2.PlayListMusic(listViewItem.Index);
 		}
 		else {
-			DemoMusicControl vvv = Game.obj("Music screen").GetComponent<DemoMusicControl>();
-			if(vvv != null)
-				vvv.ExitListViewPage(listViewItem.Index);
+			DemoMusicControl vDemoMusicControl = Game.obj("Music screen").GetComponent<DemoMusicControl>();
+			if(vDemoMusicControl != null)
+				vDemoMusicControl.ExitListViewPage(listViewItem.Index);
 		}
 	}
 }

@@ -107,13 +107,13 @@ public class DemoShowMain : MonoBehaviour {
 		switch(AutoControlFlow){
 		case 0:
 			AutoControlFlow = 99 ;
-			float f1 = Random.Range(1f,2f);
-			int f2 = Random.Range(0,3);
-			while(f2 == AutoControlLastFlow ){
-				f2 = Random.Range(0,3);
+			float delaytime = Random.Range(1f,2f);
+			int nextflow = Random.Range(0,3);
+			while(nextflow == AutoControlLastFlow ){
+				nextflow = Random.Range(0,3);
 			}
-			AutoControlLastFlow = f2 ;
-			StartCoroutine( AutoDelay(f1,f2) );
+			AutoControlLastFlow = nextflow ;
+			StartCoroutine( AutoDelay(delaytime,nextflow) );
 			break ;
 		case 1:
 			AutoControlFlow = 99 ;
@@ -156,17 +156,17 @@ public class DemoShowMain : MonoBehaviour {
 	}
 
 	IEnumerator AutoRight(){
-			float f = Random.Range(1,4);
+			float seconds = Random.Range(1,4);
 		demo_send_command.send_a_command( 3 , 0 );
-		yield return new WaitForSeconds(f);
+		yield return new WaitForSeconds(seconds);
 		demo_send_command.send_a_command(9,0);
 		AutoControlFlow = 0 ;
 	}
 
 	IEnumerator AutoLeft(){
-			float f = Random.Range(1,4);
+			float seconds = Random.Range(1,4);
 		demo_send_command.send_a_command( 4 , 0 );
-		yield return new WaitForSeconds(f);
+		yield return new WaitForSeconds(seconds);
 		demo_send_command.send_a_command(9,0);
 		AutoControlFlow = 0 ;
 	}

@@ -7,15 +7,15 @@ using UnityEngine;
 public class logo01_word_fade_in : MonoBehaviour {
 	tk2dSprite sprite; 
 	private int flow;
-	private Color cc;
+	private Color color;
 	// Use this for initialization
 	void Start () 
 	{
 		sprite = v2d.GetSp (this.gameObject);
-		cc = sprite.color;
-		// Only the copy cc starts transparent; the sprite itself is first written on the next
+		color = sprite.color;
+		// Only the copy color starts transparent; the sprite itself is first written on the next
 		// Update.
-		cc.a = 0;
+		color.a = 0;
 		flow = 0;
 		
 	}
@@ -23,7 +23,7 @@ public class logo01_word_fade_in : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{
-		if (cc.a >= 1) 
+		if (color.a >= 1) 
 		{
 			flow = 1;
 			Destroy (this);
@@ -31,17 +31,17 @@ public class logo01_word_fade_in : MonoBehaviour {
 		if (flow == 0) 
 		{
 			
-			cc.a += Time.deltaTime * 2;
-			if (cc.a > 1) 
+			color.a += Time.deltaTime * 2;
+			if (color.a > 1) 
 			{
-				cc.a = 1;
-				sprite.color = cc;
+				color.a = 1;
+				sprite.color = color;
 				flow = 1;
 				Destroy (this);
 			}
-			sprite.color = cc;
+			sprite.color = color;
 		} 
-		if (cc.a >= 1) 
+		if (color.a >= 1) 
 		{
 			flow = 1;
 			Destroy (this);

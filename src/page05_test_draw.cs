@@ -186,15 +186,15 @@ public class page05_test_draw : MonoBehaviour
 		}
 	}
 	
-	void test_draw(Vector3 vv)
+	void test_draw(Vector3 point)
 	{
-		line.SetPosition(line_cnt, vv);
+		line.SetPosition(line_cnt, point);
 	
 		line_cnt ++;
 		
 		line.SetVertexCount(1+line_cnt);
 		
-		record_xy.Add(vv);
+		record_xy.Add(point);
 		
 		if(!first_record)
 		{
@@ -203,7 +203,7 @@ public class page05_test_draw : MonoBehaviour
 	
 			line.SetVertexCount(1+line_cnt);
 			
-			line.SetPosition(line_cnt,vv);
+			line.SetPosition(line_cnt,point);
 			line_cnt ++;
 			
 			line.SetVertexCount(1+line_cnt);
