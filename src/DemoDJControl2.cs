@@ -275,7 +275,7 @@ public class DemoDJControl2 : MonoBehaviour {
 		float CenterDifY = vTouchPosition.y- CenterY;
 		
 		float atan_rad = Mathf.Atan2(CenterDifX, CenterDifY);
-		float atan_angle =  atan_rad * 180.0f / 3.1415927f ;
+		float atan_angle =  atan_rad * 180.0f / Mathf.PI ;
 		
 		return atan_angle;
 		

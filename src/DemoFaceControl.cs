@@ -278,17 +278,17 @@ public class DemoFaceControl : MonoBehaviour {
 		}
 		if(!recordFile.Equals(string.Empty))
 		{
-			PlayWavFromDevice tempPlayWavFromDevice =Game.obj ("Main Camera").GetComponent<PlayWavFromDevice> ();
-			if(tempPlayWavFromDevice==null)
+			PlayWavFromDevice vPlayWavFromDevice =Game.obj ("Main Camera").GetComponent<PlayWavFromDevice> ();
+			if(vPlayWavFromDevice==null)
 			{
 	            Game.obj ("Main Camera").AddComponent ("PlayWavFromDevice");
-				tempPlayWavFromDevice =Game.obj ("Main Camera").GetComponent<PlayWavFromDevice> ();
-				tempPlayWavFromDevice.InitAndPlay(recordFile);
+				vPlayWavFromDevice =Game.obj ("Main Camera").GetComponent<PlayWavFromDevice> ();
+				vPlayWavFromDevice.InitAndPlay(recordFile);
 			}
 			else
 			{
-				tempPlayWavFromDevice =Game.obj ("Main Camera").GetComponent<PlayWavFromDevice> ();
-				tempPlayWavFromDevice.InitAndPlay(recordFile);
+				vPlayWavFromDevice =Game.obj ("Main Camera").GetComponent<PlayWavFromDevice> ();
+				vPlayWavFromDevice.InitAndPlay(recordFile);
 			}
 		}
 	}
@@ -297,9 +297,9 @@ public class DemoFaceControl : MonoBehaviour {
 	/// </summary>
 	void CheckWavPlayingAndStop()
 	{
-		PlayWavFromDevice tempPlayWavFromDevice =Game.obj ("Main Camera").GetComponent<PlayWavFromDevice> ();
-		if (tempPlayWavFromDevice != null) {
-			tempPlayWavFromDevice.end ();	
+		PlayWavFromDevice vPlayWavFromDevice =Game.obj ("Main Camera").GetComponent<PlayWavFromDevice> ();
+		if (vPlayWavFromDevice != null) {
+			vPlayWavFromDevice.end ();	
 		}
 	}
 	/// <summary>

@@ -169,10 +169,8 @@ public class Game : MonoBehaviour {
   {
     Vector3 dVec = new Vector3(0.0f, 0.0f, 0.0f);
 
-    Touch t = new Touch();
-    foreach( Touch t1 in Input.touches )
+    foreach( Touch t in Input.touches )
     {
-      t = t1;
       dVec = new Vector3( t.position.x, t.position.y, 0.0f );
       //タッチされた位置をワールド座標に変換して返却
       return Camera.main.ScreenToWorldPoint( dVec );

@@ -22,26 +22,23 @@ public class PlayWavFromDevice : MonoBehaviour {
     }
   }
 
-  IEnumerator PlayWav (string path2) {
+  IEnumerator PlayWav (string file_path) {
     Playing = false;
 
     //再生
     if (this.audio.isPlaying) this.audio.Stop();
     // The path becomes a file URL with spaces encoded as %20 for WWW; Playing is set only after a
     // non-empty load starts playback.
-    string path = "file://" + path2;
+    string path = "file://" + file_path;
     path = path.Replace(" ", "%20");
     WWW www = new WWW( path );
     yield return www;
     if( www.size > 0 ){
-      AudioClip myAudioClip;
-      myAudioClip = www.GetAudioClip( false, true, AudioType.WAV );
-      this.audio.clip = myAudioClip;
+      this.audio.clip = www.GetAudioClip( false, true, AudioType.WAV );
       audio.pan = 1.0f;
       audio.volume = 1.0f;
       audio.Play();
       Playing = true;
-      myAudioClip = null;
     }
   }
 

@@ -31,7 +31,7 @@ public class TodoCameraFixedWidth : MonoBehaviour
     // 半分に
     closeupWidth = closeupWidth / 2;
 
-    m_camera.orthographicSize = 384;
+    m_camera.orthographicSize = DemoVar.OrthographicSize;
 
     Destroy(this);
   }

@@ -51,6 +51,7 @@ namespace UnityEngine
 
     public static class Mathf
     {
+        public const float PI = (float)Math.PI;
         public static float Abs(float f) { return Math.Abs(f); }
         public static float Clamp01(float f) { return f < 0 ? 0 : f > 1 ? 1 : f; }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
