@@ -26,7 +26,7 @@ public class Object_fadeOut : MonoBehaviour
       alfa = renderer.material.color.a - Time.deltaTime / ( (fadeSpeed==0)?1:fadeSpeed );
       newColor = new Color( matCol.r, matCol.g, matCol.b, alfa );
       renderer.material.SetColor( "_Color", newColor);
-      isDone = (alfa <= 0)?true:false;
+      isDone = alfa <= 0;
     }else{
       Destroy(this);
     }
